@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Home : MonoBehaviour
+{
+    public Button button;
+
+    void Awake()
+    {
+        button.onClick.AddListener(this.StartGame);
+    }
+
+    void StartGame()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Start");
+    }
+}
