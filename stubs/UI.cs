@@ -1,0 +1,55 @@
+// Stand-in for Unity's SceneManager, uGUI's Button and TextMeshPro's TextMeshProUGUI (not their code):
+// only what the scripts call. A scene load takes effect at the end of the frame (see Engine.Frame).
+using System;
+using UnityEngine;
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        public static Action<Scene, LoadSceneMode> sceneLoaded;
+
+        public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            Engine.pending = sceneName;
+            return Engine.loading = new AsyncOperation();
+        }
+    }
+
+    public struct Scene
+    {
+    }
+
+    public enum LoadSceneMode
+    {
+        Single
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Button : Component
+    {
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        public class ButtonClickedEvent
+        {
+            Action listeners;
+
+            public void AddListener(Action call) => listeners += call;
+
+            public void Invoke() => listeners?.Invoke();
+        }
+    }
+}
+
+namespace TMPro
+{
+    public class TextMeshProUGUI : Component
+    {
+        public string text = "";
+        public Canvas canvas = new Canvas();
+    }
+}
