@@ -35,12 +35,6 @@ public class Timer : MonoBehaviour
         {
             StartCoroutine(LoadSceneWithDelay());
         }
-        else
-        {
-            totalRemainingTime = PlayerPrefs.GetFloat("TotalScore", 0);
-            totalRemainingTime += currentCountdownValue;
-            PlayerPrefs.SetFloat("TotalScore", totalRemainingTime);
-        }
     }
 
     public void AddExtraTime(int seconds)
@@ -70,5 +64,8 @@ public class Timer : MonoBehaviour
     {
         Debug.Log("Timer stopped.");
         isTimerRunning = false;
+        totalRemainingTime = PlayerPrefs.GetFloat("TotalScore", 0);
+        totalRemainingTime += currentCountdownValue;
+        PlayerPrefs.SetFloat("TotalScore", totalRemainingTime);
     }
 }
