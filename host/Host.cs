@@ -1,5 +1,4 @@
-// The console host: it does what Unity's player and this game's scenes would do. It builds the scenes from the
-// scripts, plays them from typed commands and prints what is on screen after each command.
+// The console host, in Unity's player's place: builds the scenes, plays typed commands, prints the screen.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -14,84 +13,72 @@ public static class Host
     {
         Engine.scenes["Start"] = () =>
         {
-            var menu = new GameObject("Menu");
-            var start = menu.AddComponent<StartGame>();
-            start.button1 = Button("Quit");
-            start.button2 = Button("Play");
-            var screens = menu.AddComponent<Credits_HowTo>();
-            screens.button1 = Button("Credits");
-            screens.button2 = Button("HowTo");
+            var start = Add<StartGame>("Menu");
+            start.button1 = Add<Button>("Quit");
+            start.button2 = Add<Button>("Play");
+            var screens = start.gameObject.AddComponent<Credits_HowTo>();
+            screens.button1 = Add<Button>("Credits");
+            screens.button2 = Add<Button>("HowTo");
         };
-        Engine.scenes["Credits"] = Engine.scenes["HowTo"] = () => new GameObject("Menu").AddComponent<Home>().button = Button("Home");
+        Engine.scenes["Credits"] = Engine.scenes["HowTo"] = () => Add<Home>("Menu").button = Add<Button>("Home");
         Engine.scenes["GameOver"] = () =>
         {
-            var end = new GameObject("Menu").AddComponent<EndGame>();
-            end.textMesh = Text("Total");
-            end.button1 = Button("Quit");
-            end.button2 = Button("Play");
+            var end = Add<EndGame>("Menu");
+            end.textMesh = Add<TextMeshProUGUI>("Total");
+            end.button1 = Add<Button>("Quit");
+            end.button2 = Add<Button>("Play");
         };
         Engine.scenes["Level1"] = Level1;
     }
 
-    // The player starts at x -20 on the ground; left of it lie the extra time, a point and the rain cloud over
-    // a platform, right of it the obstacles fall on x 0 to 1110.
+    // Left of the player: extra time, a point, rain; right: obstacles.
     static void Level1()
     {
-        new GameObject("Camera").AddComponent<Camera>().transform.position = new Vector3(-20, 1, -10);
-        Box("Platform", -40, -1, 80, 2, false).tag = "Platform";
-        Box("Ground", 565, -1, 1130, 2, false);
-        var player = Box("Player", -20, 0.5f, 1, 1, false);
-        player.tag = "Player";
+        Box("Camera", -20, 1).AddComponent<Camera>();
+        Box("Platform", -40, -1, 80, 2);
+        Box("Ground", 565, -1, 1130, 2).tag = "Untagged";
+        var player = Box("Player", -20, 0.5f, 1);
         player.AddComponent<Rigidbody2D>();
         player.AddComponent<Renderer>();
-        player.AddComponent<Score>().textMesh = Text("Score");
+        player.AddComponent<Score>().textMesh = Add<TextMeshProUGUI>("Score");
         Box("ExtraTime", -23, 0.5f, 1, 1, true).AddComponent<ExtraTime>();
-        Box("Point", -27, 0.5f, 1, 1, true).tag = "Point";
-        var timer = Text("Countdown").gameObject.AddComponent<Timer>();
-        timer.countdownText = timer.GetComponent<TextMeshProUGUI>();
-        timer.coinAudio = Sound("CoinSound");
-        timer.dieAudio = Sound("DieSound");
+        Box("Point", -27, 0.5f, 1, 1, true);
+        var timer = Add<Timer>("Countdown");
+        timer.countdownText = timer.gameObject.AddComponent<TextMeshProUGUI>();
+        timer.coinAudio = Add<AudioSource>("CoinSound");
+        timer.dieAudio = Add<AudioSource>("DieSound");
         timer.movementScript = player.AddComponent<Movement>();
-        timer.movementScript.jumpAudio = Sound("JumpSound");
-        var level = Text("Level").gameObject;
-        level.AddComponent<LevelCount>().LevelText = level.GetComponent<TextMeshProUGUI>();
-        level.AddComponent<OnTop>();
-        var rain = new GameObject("RainSpawn").AddComponent<RainSpawn>();
+        timer.movementScript.jumpAudio = Add<AudioSource>("JumpSound");
+        var level = Add<LevelCount>("Level");
+        level.LevelText = level.gameObject.AddComponent<TextMeshProUGUI>();
+        level.gameObject.AddComponent<OnTop>();
+        var rain = Add<RainSpawn>("RainSpawn");
         rain.spawnInterval = 0.2f;
-        rain.cloud = new GameObject("Cloud");
-        rain.cloud.transform.position = new Vector3(-40, 8, 0);
-        rain.rainDropPrefab = Prefab(Box("Raindrop", 0, 0, 1, 1, true));
+        rain.cloud = Box("Cloud", -40, 8);
+        rain.rainDropPrefab = Box("Raindrop", 0, 0, 1, 1, true);
         rain.rainDropPrefab.AddComponent<Rigidbody2D>();
         rain.rainDropPrefab.AddComponent<Rain>().sceneToLoad = "GameOver";
-        var spawner = new GameObject("PointSpawner").AddComponent<PointSpawner>();
-        spawner.transform.position = new Vector3(0, 20, 0);
+        var spawner = Box("PointSpawner", 0, 20).AddComponent<PointSpawner>();
         spawner.spawnRate = 50;
-        spawner.obstaclePrefab = Prefab(Box("Obstacle", 0, 0, 30, 1, true));
+        spawner.obstaclePrefab = Box("Obstacle", 0, 0, 30, 1, true);
         spawner.obstaclePrefab.AddComponent<Obstacle>();
+        Engine.objects.RemoveAll(o => o.name is "Raindrop" or "Obstacle");
     }
 
-    static GameObject Box(string name, float x, float y, float width, float height, bool trigger)
+    static GameObject Box(string name, float x, float y, float width = 0, float height = 1, bool trigger = false)
     {
-        var box = new GameObject(name).AddComponent<Collider2D>();
+        var box = new GameObject(name) { tag = name };
         box.transform.position = new Vector3(x, y, 0);
-        box.size = new Vector2(width, height);
-        box.isTrigger = trigger;
-        return box.gameObject;
+        if (width > 0)
+        {
+            var collider = box.AddComponent<Collider2D>();
+            collider.size = new Vector2(width, height);
+            collider.isTrigger = trigger;
+        }
+        return box;
     }
 
-    // A prefab stays out of the scene; Instantiate puts copies of it in.
-    static GameObject Prefab(GameObject prefab)
-    {
-        Engine.objects.Remove(prefab);
-        prefab.tag = prefab.name;
-        return prefab;
-    }
-
-    static TextMeshProUGUI Text(string name) => new GameObject(name).AddComponent<TextMeshProUGUI>();
-
-    static Button Button(string name) => new GameObject(name).AddComponent<Button>();
-
-    static AudioSource Sound(string name) => new GameObject(name).AddComponent<AudioSource>();
+    static T Add<T>(string name) where T : Component, new() => new GameObject(name).AddComponent<T>();
 
     public static void Main()
     {
@@ -106,32 +93,18 @@ public static class Host
     public static string Open(string scene)
     {
         SceneManager.LoadScene(scene);
+        Input.axis = 0;
         return Do("wait 0.04");
     }
 
-    // Runs one command and the frames it takes, then tells what is on screen.
+    // A click runs two frames: a scene loads, then starts.
     public static string Do(string command)
     {
         var words = command.Split(' ');
-        var frames = 1;
-        switch (words[0])
-        {
-            case "click":
-                Engine.objects.Find(o => o.name == words[1])?.GetComponent<Button>()?.onClick.Invoke();
-                frames = 2;
-                break;
-            case "left":
-            case "stop":
-            case "right":
-                Input.axis = Array.IndexOf(new[] { "left", "stop", "right" }, words[0]) - 1;
-                break;
-            case "jump":
-                Input.down = "Jump";
-                break;
-            case "wait":
-                frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Time.deltaTime);
-                break;
-        }
+        var frames = words[0] == "click" ? 2 : words[0] == "wait" ? (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Time.deltaTime) : 1;
+        Input.axis = words[0] switch { "left" => -1, "right" => 1, "stop" => 0, _ => Input.axis };
+        Input.down = words[0] == "jump" ? "Jump" : null;
+        Engine.objects.Find(o => words[0] == "click" && o.name == words[1])?.GetComponent<Button>()?.onClick.Invoke();
         for (var i = 0; i < frames; i++)
         {
             Engine.Frame();
@@ -140,11 +113,11 @@ public static class Host
         foreach (var o in Engine.objects)
         {
             var text = o.GetComponent<TextMeshProUGUI>();
-            line += text == null ? "" : " | " + o.name + ": " + text.text + (text.canvas.sortingLayerName == null ? "" : $" (on top: {text.canvas.sortingLayerName} {text.canvas.sortingOrder})");
-            line += o.GetComponent<Button>() == null ? "" : " | [" + o.name + "]";
+            line += text == null ? "" : $" | {o.name}: {text.text}" + (text.canvas.sortingLayerName is string layer ? $" ({layer} {text.canvas.sortingOrder})" : "");
+            line += o.GetComponent<Button>() == null ? "" : $" | [{o.name}]";
+            line += o.tag == "Player" ? " | Player " + o.transform.position : "";
         }
-        line += GameObject.FindGameObjectWithTag("Player") is GameObject player ? " | Player " + player.transform.position : "";
-        line += string.Concat(AudioSource.played.Select(s => " | sound: " + s));
+        line += string.Concat(AudioSource.played.Select(sound => " | sound: " + sound));
         AudioSource.played.Clear();
         return line;
     }

@@ -1,5 +1,4 @@
-// Stand-in for Unity's SceneManager, uGUI's Button and TextMeshPro's TextMeshProUGUI (not their code):
-// only what the scripts call. A scene load takes effect at the end of the frame (see Engine.Frame).
+// Stand-in for Unity's SceneManager, uGUI's Button and TextMeshPro, not their code: what the scripts call.
 using System;
 using UnityEngine;
 
@@ -32,7 +31,7 @@ namespace UnityEngine.UI
 {
     public class Button : Component
     {
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick = new();
 
         public class ButtonClickedEvent
         {
@@ -50,6 +49,6 @@ namespace TMPro
     public class TextMeshProUGUI : Component
     {
         public string text = "";
-        public Canvas canvas = new Canvas();
+        public Canvas canvas = new();
     }
 }

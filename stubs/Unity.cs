@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not Unity's code): only the members this game's scripts call, and what the
-// console host needs to build scenes and run frames in Unity's order. Colliders are boxes of a given size.
+// Stand-in for the Unity engine, not Unity's code: what the scripts call, and frames in Unity's order for the host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,13 +10,14 @@ namespace UnityEngine;
 
 public static class Engine
 {
-    public static List<GameObject> objects = new List<GameObject>();
-    public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+    public static List<GameObject> objects = new();
+    public static Dictionary<string, Action> scenes = new();
     public static string scene, pending;
     public static AsyncOperation loading;
-    internal static List<Coroutine> coroutines = new List<Coroutine>();
-    internal static HashSet<GameObject> destroyed = new HashSet<GameObject>();
-    static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+    internal static List<Coroutine> coroutines = new();
+    internal static HashSet<GameObject> destroyed = new();
+    static HashSet<(Collider2D, Collider2D)> touching = new();
+    static HashSet<MonoBehaviour> started = new();
     static int frame;
 
     internal static IEnumerable<T> All<T>() => objects.SelectMany(o => o.components).OfType<T>();
@@ -26,61 +26,50 @@ public static class Engine
     {
         Time.time = ++frame * Time.deltaTime;
         var behaviours = All<MonoBehaviour>().Where(b => b.enabled).ToList();
-        foreach (var behaviour in behaviours.Where(b => !b.started))
-        {
-            behaviour.started = true;
-            behaviour.Send("Start");
-        }
-        behaviours.ForEach(b => b.Send("Update"));
-        foreach (var coroutine in coroutines.Where(c => Time.time + 0.001f >= c.wake && !(c.routine.Current is Coroutine { done: false })).ToList())
-        {
-            Step(coroutine);
-        }
+        behaviours.Where(started.Add).ToList().ForEach(b => Send(b, "Start"));
+        behaviours.ForEach(b => Send(b, "Update"));
+        coroutines.Where(c => Time.time + 0.001f >= c.wake && !(c.routine.Current is Coroutine { done: false })).ToList().ForEach(Step);
         Physics();
         destroyed.ToList().ForEach(Remove);
         destroyed.Clear();
         if (pending != null)
         {
             objects.ToList().ForEach(Remove);
-            scene = pending;
+            started.Clear();
+            scenes[scene = pending]();
             pending = null;
-            scenes[scene]();
             objects.ToList().ForEach(Awake);
             SceneManager.sceneLoaded?.Invoke(new Scene(), LoadSceneMode.Single);
             loading.isDone = true;
         }
-        Input.down = null;
     }
 
     internal static void Step(Coroutine coroutine)
     {
         coroutine.done = !coroutine.routine.MoveNext();
         coroutine.wake = Time.time + (coroutine.routine.Current is WaitForSeconds wait ? wait.seconds : Time.deltaTime / 2);
-        if (coroutine.done)
-        {
-            coroutines.Remove(coroutine);
-        }
     }
 
     internal static void Awake(GameObject o)
     {
-        foreach (var behaviour in o.components.OfType<MonoBehaviour>().ToList())
-        {
-            behaviour.Send("Awake");
-            behaviour.Send("OnEnable");
-        }
+        Tell(o, "Awake");
+        Tell(o, "OnEnable");
     }
 
     static void Remove(GameObject o)
     {
-        if (objects.Remove(o))
-        {
-            o.components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList().ForEach(b => b.Send("OnDisable"));
-            coroutines.RemoveAll(c => c.owner.gameObject == o);
-        }
+        objects.Remove(o);
+        Tell(o, "OnDisable");
+        coroutines.RemoveAll(c => c.owner.gameObject == o);
     }
 
-    // Bodies fall and rest on solid colliders; a trigger overlap tells both objects on the frame it begins.
+    static void Tell(GameObject o, string message, params object[] args) => o.components.OfType<MonoBehaviour>().ToList().ForEach(b => Send(b, message, args));
+
+    internal static void Send(MonoBehaviour behaviour, string message, params object[] args)
+    {
+        behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(behaviour, args);
+    }
+
     static void Physics()
     {
         var colliders = All<Collider2D>().ToList();
@@ -95,22 +84,12 @@ public static class Engine
                 body.velocity.y = 0;
             }
         }
-        var now = new HashSet<(Collider2D, Collider2D)>();
-        for (var i = 0; i < colliders.Count; i++)
+        var now = colliders.SelectMany(a => colliders.Where(b => a != b && (a.isTrigger || b.isTrigger) && Overlap(a, b, 0)).Select(b => (a, b))).ToHashSet();
+        foreach (var (a, b) in now.Except(touching))
         {
-            var a = colliders[i];
-            foreach (var b in colliders.Skip(i + 1).Where(b => (a.isTrigger || b.isTrigger) && Overlap(a, b, 0) && now.Add((a, b)) && !touching.Contains((a, b))).ToList())
-            {
-                Send(a, b);
-                Send(b, a);
-            }
+            Tell(a.gameObject, "OnTriggerEnter2D", b);
         }
         touching = now;
-    }
-
-    static void Send(Collider2D to, Collider2D other)
-    {
-        to.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(b => b.Send("OnTriggerEnter2D", other));
     }
 
     internal static bool Overlap(Collider2D a, Collider2D b, float margin)
@@ -143,7 +122,7 @@ public class Object
 public class GameObject : Object
 {
     public string tag = "Untagged";
-    public List<Component> components = new List<Component>();
+    public List<Component> components = new();
 
     public GameObject(string name)
     {
@@ -180,7 +159,6 @@ public class Component : Object
 public class MonoBehaviour : Component
 {
     public bool enabled = true;
-    internal bool started;
 
     public Coroutine StartCoroutine(IEnumerator routine)
     {
@@ -197,14 +175,9 @@ public class MonoBehaviour : Component
         yield return new WaitForSeconds(time);
         while (true)
         {
-            Send(methodName);
+            Engine.Send(this, methodName);
             yield return new WaitForSeconds(repeatRate);
         }
-    }
-
-    internal void Send(string message, params object[] args)
-    {
-        GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
     }
 }
 
@@ -220,7 +193,7 @@ public class Transform : Component
 {
     public Vector3 position;
 
-    public void Translate(Vector3 translation) => position = position + translation;
+    public void Translate(Vector3 translation) => position = new Vector3(position.x + translation.x, position.y + translation.y, position.z);
 }
 
 public class Rigidbody2D : Component
@@ -232,13 +205,13 @@ public class Rigidbody2D : Component
 
 public class Collider2D : Component
 {
-    public Vector2 size = new Vector2(1, 1);
+    public Vector2 size;
     public bool isTrigger;
 }
 
 public class Renderer : Component
 {
-    public Material material = new Material();
+    public Material material = new();
 }
 
 public class Material
@@ -257,10 +230,10 @@ public class Canvas
     public int sortingOrder;
 }
 
-// Stands in for the speakers: each sound played is kept by its object's name until the host prints it.
+// Keeps the sounds played until the host prints them.
 public class AudioSource : Component
 {
-    public static List<string> played = new List<string>();
+    public static List<string> played = new();
 
     public void Play() => played.Add(gameObject.name);
 }
@@ -282,20 +255,18 @@ public struct Vector2(float x, float y)
 {
     public float x = x, y = y;
 
-    public static Vector2 down => new Vector2(0, -1);
+    public static Vector2 down => new(0, -1);
 
-    public static Vector2 operator *(Vector2 v, float f) => new Vector2(v.x * f, v.y * f);
+    public static Vector2 operator *(Vector2 v, float f) => new(v.x * f, v.y * f);
 
-    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+    public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0);
 }
 
 public struct Vector3(float x, float y, float z)
 {
     public float x = x, y = y, z = z;
 
-    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-
-    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
 
     public override string ToString() => FormattableString.Invariant($"({x:0.0}, {y:0.0}, {z:0.0})");
 }
@@ -317,7 +288,6 @@ public enum KeyCode
     UpArrow
 }
 
-// Set by the console host: the Horizontal axis held, and the key or button pressed this frame.
 public static class Input
 {
     public static float axis;
@@ -335,18 +305,17 @@ public static class Time
     public static float time, deltaTime = 0.02f;
 }
 
-// Seeded, so that a played run always turns out the same.
+// Seeded: a played run always turns out the same.
 public static class Random
 {
-    static System.Random random = new System.Random(1);
+    static System.Random random = new(1);
 
     public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 }
 
-// Keeps every value as a float, for the run only.
 public static class PlayerPrefs
 {
-    static Dictionary<string, float> values = new Dictionary<string, float>();
+    static Dictionary<string, float> values = new();
 
     public static float GetFloat(string key, float defaultValue) => values.GetValueOrDefault(key, defaultValue);
 
