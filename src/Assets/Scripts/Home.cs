@@ -7,7 +7,7 @@ public class Home : MonoBehaviour
 
     void Awake()
     {
-        button.onClick.AddListener(this.StartGame);
+        button.onClick.AddListener(StartGame);
     }
 
     void StartGame()
