@@ -22,7 +22,7 @@ public class Rain : MonoBehaviour
                 timerInstance.StopTimer();
             }
 
-            StartCoroutine(Twait(other.gameObject));
+            StartCoroutine(ColorPlayerAndLoadScene(other.gameObject));
 
             Destroy(gameObject);
         }
@@ -32,7 +32,7 @@ public class Rain : MonoBehaviour
         }
     }
 
-    IEnumerator Twait(GameObject player)
+    IEnumerator ColorPlayerAndLoadScene(GameObject player)
     {
         player.GetComponent<Renderer>().material.color = targetColor;
         AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(sceneToLoad);
